@@ -99,6 +99,7 @@ public static class Scenes
 
         GameObject cameraTarget = Make("CameraTarget", null, 0f, 0f);
         GameObject eye = Make("Main Camera", null, 0f, 0f);
+        cameraTarget.transform.Translate(new Vector3(0f, 0f, -10f));
         eye.transform.Translate(new Vector3(0f, 0f, -10f));
         eye.AddComponent<Camera>();
         CameraFollow follow = eye.AddComponent<CameraFollow>();

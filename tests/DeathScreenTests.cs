@@ -1,7 +1,6 @@
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 public class DeathScreenTests : Play
@@ -10,13 +9,13 @@ public class DeathScreenTests : Play
     public void ShowsTheSavedScoreOrZero()
     {
         Load("DeathScreen");
-        Assert.Contains("make 0 people's day", Find("Story").GetComponent<Text>().text);
+        Assert.Contains("make 0 people's day", Text("Story"));
 
         using (FileStream file = File.Create(Application.persistentDataPath + "/score.dat"))
         {
             new BinaryFormatter().Serialize(file, new ScoreData { score = 7 });
         }
         Load("DeathScreen");
-        Assert.Contains("make 7 people's day", Find("Story").GetComponent<Text>().text);
+        Assert.Contains("make 7 people's day", Text("Story"));
     }
 }
