@@ -99,14 +99,19 @@ public abstract class Play
         return Application.objects.First(o => o.name == name && o.transform.parent == root.transform).GetComponent<T>();
     }
 
+    static FieldInfo FieldOf(object target, string name)
+    {
+        return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+    }
+
     protected static object Field(object target, string name)
     {
-        return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).GetValue(target);
+        return FieldOf(target, name).GetValue(target);
     }
 
     protected static void Set(object target, string name, object value)
     {
-        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(target, value);
+        FieldOf(target, name).SetValue(target, value);
     }
 
     protected static object Saved(string file)

@@ -69,7 +69,6 @@ namespace UnityEngine
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool destroyed;
         bool active = true;
 
         // Set by the host: a prefab and its children are kept out of the scene.
@@ -90,7 +89,7 @@ namespace UnityEngine
 
         public bool activeInHierarchy => active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
-        internal bool inScene => !destroyed && (transform.parent == null ? !isPrefab : transform.parent.gameObject.inScene);
+        internal bool inScene => transform.parent == null ? !isPrefab : transform.parent.gameObject.inScene;
 
         public void SetActive(bool value)
         {
