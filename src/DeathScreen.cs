@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System.Runtime.Serialization.Formatters.Binary;
+using System.Formats.Nrbf;
 using System.IO;
 
 /// <summary>
@@ -19,13 +19,18 @@ public class DeathScreen : MonoBehaviour {
         // Check if score has been saved before
         if (File.Exists(Application.persistentDataPath + "/score.dat"))
         {
-            // Get data
-            BinaryFormatter binaryFormatter = new BinaryFormatter();
+            // Get data, reading its fields without constructing the objects the file names
             FileStream file = File.Open(Application.persistentDataPath + "/score.dat", FileMode.Open);
-            // The cast assumes the file holds a ScoreData; a file in another format throws here
-            // and leaves the stream open.
-            ScoreData data = (ScoreData)binaryFormatter.Deserialize(file);
-            score = data.score;
+            // A file in another format counts as no score
+            try
+            {
+                ClassRecord data = NrbfDecoder.DecodeClassRecord(file);
+                score = data.GetInt32("score");
+            }
+            catch (System.Exception)
+            {
+                score = 0;
+            }
             file.Close();
         }
         else

@@ -62,6 +62,7 @@ public class EnemyController : MonoBehaviour
 
 	private float timer; 								// Counter
 	private float attackTimer;
+	private IEnumerator walk;							// The running walk, to stop it
 
     Color skinColour, bodyColour;
 
@@ -234,7 +235,7 @@ public class EnemyController : MonoBehaviour
 				anim.SetBool("moving", true);
 				
 				// Stop wandering routine
-				StopCoroutine(WalkRandomly());
+				StopCoroutine(walk);
 			}
 			
 			else
@@ -245,7 +246,6 @@ public class EnemyController : MonoBehaviour
 		
 		else
 		{
-			anim.SetBool("moving", false);
 			// Work out what to do once the timer has elapsed
 			if (Time.time > timer)
 			{
@@ -267,7 +267,8 @@ public class EnemyController : MonoBehaviour
         Look(randomDirection);
 
 		// Start walking in that direction
-		StartCoroutine(WalkRandomly());
+		walk = WalkRandomly();
+		StartCoroutine(walk);
     }
 
     // Coroutine to walk randomly

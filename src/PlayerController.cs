@@ -92,14 +92,19 @@ public class PlayerController : MonoBehaviour {
 
         // access colours
         if (System.IO.File.Exists (Application.persistentDataPath + "/colours.dat")) {
-            // access and deserialise colour data
-            var binaryFormatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter (); // serialising c# object into binary format
+            // access colour data, reading its fields without constructing the objects the file names
             var file = System.IO.File.Open (Application.persistentDataPath + "/colours.dat", System.IO.FileMode.Open);
-            var colourInformation = (ColourData) binaryFormatter.Deserialize (file);
+            try {
+                var colourInformation = System.Formats.Nrbf.NrbfDecoder.DecodeClassRecord (file);
 
-            // assign colour information to body and skin colours
-            bodyColour = new Color (colourInformation.bodyColourR, colourInformation.bodyColourG, colourInformation.bodyColourB, 1.0f);
-            skinColour = new Color (colourInformation.skinColourR, colourInformation.skinColourG, colourInformation.skinColourB, 1.0f);
+                // assign colour information to body and skin colours
+                bodyColour = new Color (colourInformation.GetSingle ("bodyColourR"), colourInformation.GetSingle ("bodyColourG"), colourInformation.GetSingle ("bodyColourB"), 1.0f);
+                skinColour = new Color (colourInformation.GetSingle ("skinColourR"), colourInformation.GetSingle ("skinColourG"), colourInformation.GetSingle ("skinColourB"), 1.0f);
+            } catch (System.Exception) {
+                // a damaged file gives the default colours
+                bodyColour = new Color (1.0f, 1.0f, 1.0f, 0.5f);
+                skinColour = new Color (1.0f, 1.0f, 1.0f, 0.5f);
+            }
 
             // close the file stream
             file.Close ();

@@ -17,5 +17,10 @@ public class DeathScreenTests : Play
         }
         Load("DeathScreen");
         Assert.Contains("make 7 people's day", Text("Story"));
+
+        // A damaged file counts as no score.
+        File.WriteAllText(Application.persistentDataPath + "/score.dat", "not a score");
+        Load("DeathScreen");
+        Assert.Contains("make 0 people's day", Text("Story"));
     }
 }

@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -9,7 +10,7 @@ public class PlayerTests : Play
     }
 
     [Fact]
-    public void WithoutASaveThePlayerIsHalfSeenAndTheHudShowsTheFirstGun()
+    public void WithoutAReadableSaveThePlayerIsHalfSeenAndTheHudShowsTheFirstGun()
     {
         Load("City");
         Assert.Equal(new Color(1f, 1f, 1f, 0.5f), Find("Body", "Character").GetComponent<SpriteRenderer>().color);
@@ -17,6 +18,13 @@ public class PlayerTests : Play
         Assert.True(Find("HUD").activeSelf);
         Assert.Equal("20 / 20", Text("Ammo"));
         Assert.Equal("Hugging Machine on", Sprite("Hugging Machine"));
+
+        // A damaged save is ignored, and the camera still gets its target.
+        string save = Application.persistentDataPath + "/colours.dat";
+        File.WriteAllText(save, "not a colour save");
+        Load("City");
+        Assert.Equal(new Color(1f, 1f, 1f, 0.5f), Find("Skin", "Character").GetComponent<SpriteRenderer>().color);
+        Assert.NotNull(Field(CameraFollow.cameraFollow, "target"));
     }
 
     [Fact]

@@ -79,6 +79,20 @@ public class ResidentTests : Play
     }
 
     [Fact]
+    public void AnIdleResidentWalksAboutNowAndThen()
+    {
+        Load("City");
+        GameObject resident = Resident(4f);
+        Set(Enemy(resident), "timer", 0f);
+        Wait(0.1f);
+
+        Assert.NotEqual(new Vector3(4f, 0f, 0f), resident.transform.position);
+        Assert.True(Enemy(resident).GetComponent<Animator>().GetBool("moving"));
+        Wait(0.8f);
+        Assert.False(Enemy(resident).GetComponent<Animator>().GetBool("moving"));
+    }
+
+    [Fact]
     public void AnAngryResidentChasesAndHurtsThePlayer()
     {
         Load("City");

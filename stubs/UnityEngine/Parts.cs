@@ -1,6 +1,7 @@
 // A plain stand-in for the Unity engine, written from the scripts' calls: sprites, sound, particles,
 // animation, waits and the UI parts. Nothing is drawn or heard; the host prints what is shown.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -62,8 +63,16 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+
         public void SetBool(string name, bool value)
         {
+            bools[name] = value;
+        }
+
+        public bool GetBool(string name)
+        {
+            return bools.TryGetValue(name, out bool value) && value;
         }
     }
 }
