@@ -68,7 +68,7 @@ public class Bullet : MonoBehaviour
             }
 
             // Create death splatter
-            Transform deathSpawn = Instantiate(deathParticles, transform.position, deathParticles.rotation) as Transform;
+            Transform deathSpawn = Instantiate(deathParticles, transform.position, deathParticles.rotation);
             deathSpawn.GetComponent<DeathParticles>().CreateParticles(deathColour);
 
             // Destroy bullet

@@ -49,7 +49,7 @@ public class CameraFollow : MonoBehaviour
 		{
 			// Shake lasts 20 frames with a random offset up to 0.5 units; z is zeroed so the
 			// camera depth never changes.
-			extraPos = (Vector3)(Random.insideUnitCircle * 0.5f);
+			extraPos = Random.insideUnitCircle * 0.5f;
 			extraPos.z = 0;
 			yield return new WaitForEndOfFrame();
 		}

@@ -141,7 +141,7 @@ public class EnemyController : MonoBehaviour
 		player.KillEnemy(points);
 		
 		// Insert corpse body
-        EnemyDeath corp = (Instantiate(corpse, transform.parent.position, Quaternion.identity) as GameObject).GetComponent<EnemyDeath>();
+        EnemyDeath corp = Instantiate(corpse, transform.parent.position, Quaternion.identity).GetComponent<EnemyDeath>();
 		
         // Set colours
         corp.SetColours(skinColour, bodyColour);

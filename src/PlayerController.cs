@@ -388,7 +388,7 @@ public class PlayerController : MonoBehaviour {
             foreach (float angle in bullets.angles) {
 
                 // create the bullet
-                Transform bullet = Instantiate (bulletPrefab, shootPosition, bulletPrefab.rotation) as Transform;
+                Transform bullet = Instantiate (bulletPrefab, shootPosition, bulletPrefab.rotation);
 
                 // set bullet direction
                 bullet.up = bulletDir;
