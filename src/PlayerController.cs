@@ -425,12 +425,12 @@ public class PlayerController : MonoBehaviour {
         pointsText.text = "" + this.points;
     }
 
-    public void TakeDamage (int health) {
+    public void TakeDamage (int damage) {
 
         if (Time.time > timer) {
 
             // take damage
-            this.health -= health;
+            this.health -= damage;
             this.health = Mathf.Clamp (this.health, 0, 100);
 
             // update UI
